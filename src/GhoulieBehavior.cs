@@ -319,9 +319,9 @@ public class GhoulieBehavior : MonoBehaviour {
 
 			if (GameObject.Find ("CoinManager(Clone)").GetComponent<CoinManager> ().numCoins > 4) {
 				GameObject.Find ("CoinManager(Clone)").GetComponent<CoinManager> ().numCoins = GameObject.Find ("CoinManager(Clone)").GetComponent<CoinManager> ().numCoins - 5;
-				GameObject.Find ("NickSceneObjectToSpawn").GetComponent<GridCreator> ().dropCoins (5);
+				GameObject.Find ("MainSceneObjectToSpawn").GetComponent<GridCreator> ().dropCoins (5);
 			} else {
-				GameObject.Find ("NickSceneObjectToSpawn").GetComponent<GridCreator> ().dropCoins (GameObject.Find ("CoinManager(Clone)").GetComponent<CoinManager> ().numCoins);
+				GameObject.Find ("MainSceneObjectToSpawn").GetComponent<GridCreator> ().dropCoins (GameObject.Find ("CoinManager(Clone)").GetComponent<CoinManager> ().numCoins);
 				GameObject.Find ("CoinManager(Clone)").GetComponent<CoinManager> ().numCoins = 0;
 			}
 		}

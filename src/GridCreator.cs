@@ -338,15 +338,13 @@ public class GridCreator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Respawns coins only in rooms that exist. Each coin also lowers the manager's count, so a
-	/// caller that has already subtracted takes them off twice.
+	/// Respawns coins only in rooms that exist; callers take the coins off the manager's count.
 	/// </summary>
 	public void dropCoins (int numCoins) {
 		while (numCoins > 0) {
 			intVec2 location = new intVec2(rng.Next() % xLengthOfMaze, rng.Next() % zLengthOfMaze);
 			if(rooms[location.x, location.y] != null) {
 				numCoins--;
-				GameObject.Find("CoinManager(Clone)").GetComponent<CoinManager>().numCoins--;
 				this.create (coin, new Vector3 (location.x * 3 + UnityEngine.Random.Range(-.5f, .5f), 1, location.y * 3 + UnityEngine.Random.Range(-.5f, .5f)), Quaternion.identity);
 			}
 		}

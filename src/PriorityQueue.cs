@@ -38,16 +38,16 @@ public class PriorityQueue <t> {
 	}
 
 	/// <summary>
-	/// Removes and returns the item with the largest priority; ties go to the earliest inserted. An
+	/// Removes and returns the item with the smallest priority; ties go to the earliest inserted. An
 	/// empty queue gives index -1 and throws, so check isEmpty first.
 	/// </summary>
 	public t pop(){
-		int high = -99999;
+		int low = int.MaxValue;
 		int index = -1;
 		for(int i=0; i<itemPriorities.Count; i++){
-			if(itemPriorities[i] > high){
+			if(itemPriorities[i] < low){
 				index = i;
-				high = itemPriorities[i];
+				low = itemPriorities[i];
 			}
 		}
 		t returnMe = itemsInQueue[index];
