@@ -99,6 +99,7 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random rng = new System.Random();
+		public static int seed { set { rng = new System.Random(value); } }
 		/// The upper bound is excluded for ints, included for floats.
 		public static int Range(int min, int max) { return rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }

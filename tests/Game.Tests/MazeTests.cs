@@ -58,8 +58,8 @@ public class MazeTests {
 		Assert.True(kept >= 50);
 		Assert.Equal(kept, coins.Count);
 		Assert.Equal(kept, shapes.Count);
-		Assert.InRange(Play.Count<GhoulieBehavior>(), 1, kept / 4);
-		Assert.InRange(Play.Count<Mushroom>(), 1, kept / 4);
+		Assert.InRange(Play.All<GhoulieBehavior>().Count, 1, kept / 4);
+		Assert.InRange(Play.All<Mushroom>().Count, 1, kept / 4);
 		Assert.Equal(new Vector3(0, 2, 0), Play.Player1.transform.position);
 		Assert.Equal("Coins: 0 of " + kept, Play.Hud("Coins"));
 		Assert.NotNull(GameObject.Find("GhoulieText(Clone)").GetComponent<GUIText>());
@@ -73,10 +73,10 @@ public class MazeTests {
 		Play.Game();
 		Play.NoGhoulies();
 		Assert.Equal(0, Play.Coins.numCoins);
-		int coinsLeft = Play.Count<Coin>();
+		int coinsLeft = Play.All<Coin>().Count;
 		Play.Stand(0, 0);
 		Play.Stand(0, 1);
-		Assert.Equal(coinsLeft - 2, Play.Count<Coin>());
+		Assert.Equal(coinsLeft - 2, Play.All<Coin>().Count);
 		PlayerLoop.Frame();
 		Assert.Equal("Coins: 2 of " + coinsLeft, Play.Hud("Coins"));
 	}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,12 @@ static class Play {
 		PlayerLoop.Frame();
 	}
 
+	public static void Look(float mouseX, float mouseY) {
+		Input.axes["Mouse X"] = mouseX;
+		Input.axes["Mouse Y"] = mouseY;
+		PlayerLoop.Frame();
+	}
+
 	public static T Spawn<T>(GameObject prefab, Vector3 position) where T : Component {
 		return ((GameObject)Network.Instantiate(prefab, position, Quaternion.identity, 0)).GetComponent<T>();
 	}
@@ -50,10 +57,10 @@ static class Play {
 	public static GameObject Player1 { get { return PathManager.player1; } }
 	public static PickUp Spotlight { get { return GameObject.FindWithTag("MainCamera").GetComponent<PickUp>(); } }
 
-	public static int Count<T>() where T : Component {
-		int n = 0;
-		foreach (GameObject go in PlayerLoop.objects) if (go.GetComponent<T>()) n++;
-		return n;
+	public static List<T> All<T>() where T : Component {
+		var found = new List<T>();
+		foreach (GameObject go in PlayerLoop.objects) if (go.GetComponent<T>()) found.Add(go.GetComponent<T>());
+		return found;
 	}
 
 	public static string Hud(string start) {
