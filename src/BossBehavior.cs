@@ -48,6 +48,7 @@ public class BossBehavior : MonoBehaviour {
 		Transition fellTransition = new Transition(fellFarEnough, "attack");
 		falling.addTransition(fellTransition);
 		bossMachine.addState(falling);
+		
 		// Entering the machine enters idle, which turns the boss gray.
 		bossMachine.entryBehavior(this);
 	}

@@ -104,7 +104,9 @@ namespace UnityEngine {
 		public static TextWriter log = TextWriter.Null;
 		public static TextWriter errors = Console.Error;
 		public static void Log(object message) { log.WriteLine(message); }
-		public static void LogError(object message) { errors.WriteLine(message); }
+		internal static HashSet<string> shownThisFrame = new HashSet<string>();
+		/// The same error is printed once a frame.
+		public static void LogError(object message) { if (shownThisFrame.Add(message.ToString())) errors.WriteLine(message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) {}
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) {}
 	}
@@ -148,6 +150,7 @@ namespace UnityEngine {
 		}
 
 		public static void Frame() {
+			Debug.shownThisFrame.Clear();
 			start();
 			foreach (MonoBehaviour b in behaviours())
 				if (b.enabled && b.started && b.gameObject.activeInHierarchy) call(b, "Update", null);
