@@ -9,10 +9,9 @@ namespace UnityEngine {
 
 	public enum KeyCode { E, P, LeftShift, RightShift }
 
-	/// A device: the host sets the keys pressed or held and the mouse axes for the next frame.
+	/// A device: the host sets the keys pressed (and so held) and the mouse axes for the next frame.
 	public static class Input {
 		public static HashSet<string> keysDown = new HashSet<string>();
-		public static HashSet<string> keysHeld = new HashSet<string>();
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		static string keyName(KeyCode key) {
@@ -20,10 +19,10 @@ namespace UnityEngine {
 		}
 		public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(keyName(key)); }
-		public static bool GetKey(KeyCode key) { return keysHeld.Contains(keyName(key)) || keysDown.Contains(keyName(key)); }
+		public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
 
-		internal static void endFrame() { keysDown.Clear(); keysHeld.Clear(); axes.Clear(); }
+		internal static void endFrame() { keysDown.Clear(); axes.Clear(); }
 	}
 
 	public class GUIStyle {}
@@ -67,7 +66,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum LightType { Spot, Directional, Point }
+	public enum LightType { Point, Spot }
 
 	public class Light : Behaviour {
 		public LightType type = LightType.Point;
@@ -94,7 +93,6 @@ namespace UnityEngine {
 	public static class Application {
 		/// The host's scene builders by level name.
 		public static Dictionary<string, Action> levels = new Dictionary<string, Action>();
-		public static string loadedLevelName = "";
 		internal static string pending;
 		/// The scene is replaced at the end of the frame.
 		public static void LoadLevel(string name) { pending = name; }
@@ -165,7 +163,6 @@ namespace UnityEngine {
 				string level = Application.pending;
 				Application.pending = null;
 				foreach (GameObject go in objects.ToArray()) go.destroy();
-				Application.loadedLevelName = level;
 				Application.levels[level]();
 				start();
 			}

@@ -24,7 +24,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -80,7 +79,7 @@ namespace UnityEngine {
 				if (toCentre.magnitude <= c.radius || along < 0 || apart > c.radius * c.radius) continue;
 				float t = along - (float)Math.Sqrt(c.radius * c.radius - apart);
 				if (t <= distance && t < hitInfo.distance)
-					hitInfo = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
+					hitInfo = new RaycastHit { collider = c, distance = t };
 			}
 			return hitInfo.collider != null;
 		}
