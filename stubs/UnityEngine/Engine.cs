@@ -147,15 +147,19 @@ namespace UnityEngine {
 			}
 		}
 
+		/// Calls the message on each started, enabled behaviour whose object is still active.
+		static void run(string message) {
+			foreach (MonoBehaviour b in behaviours())
+				if (b.enabled && b.started && b.gameObject.activeInHierarchy) call(b, message, null);
+		}
+
 		public static void Frame() {
 			Debug.shownThisFrame.Clear();
 			start();
-			foreach (MonoBehaviour b in behaviours())
-				if (b.enabled && b.started && b.gameObject.activeInHierarchy) call(b, "Update", null);
+			run("Update");
 			Physics.step();
 			GUI.drawn.Clear();
-			foreach (MonoBehaviour b in behaviours())
-				if (b.enabled && b.started && b.gameObject.activeInHierarchy) call(b, "OnGUI", null);
+			run("OnGUI");
 			GUI.click = GUI.typed = null;
 			Input.endFrame();
 			frameCount++;
