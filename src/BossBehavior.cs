@@ -80,7 +80,7 @@ public class BossBehavior : MonoBehaviour {
                if(collision.gameObject.name == "gummy_r(Clone)"){
                   // A hit in the right color moves one step through the sequence; a wrong color
                   // starts the sequence over.
-                  if(colorCode[timesHitInARow] == 'r'){ 
+                  if(colorCode[timesHitInARow % colorCode.Length] == 'r'){ 
                      timesHitInARow ++;
           }
             else{ 
@@ -89,7 +89,7 @@ public class BossBehavior : MonoBehaviour {
             Network.Destroy(collision.gameObject);
                }
                else if(collision.gameObject.name == "gummy_g(Clone)"){
-                  if(colorCode[timesHitInARow] == 'g'){ 
+                  if(colorCode[timesHitInARow % colorCode.Length] == 'g'){ 
                      timesHitInARow ++; 
              }
              else{ 
@@ -98,7 +98,7 @@ public class BossBehavior : MonoBehaviour {
              Network.Destroy(collision.gameObject);
                }
                else if(collision.gameObject.name == "gummy_b(Clone)"){
-                  if(colorCode[timesHitInARow] == 'b'){ 
+                  if(colorCode[timesHitInARow % colorCode.Length] == 'b'){ 
                      timesHitInARow ++;
                  }
                  else{ 

@@ -40,6 +40,7 @@ public class RestState : State{
 	public override void entryBehavior(BossBehavior boss)
 	{
 		boss.renderer.material.color = UnityEngine.Color.gray;
+		lastUpdateTime = System.Environment.TickCount;
 	}
 	public override void exitBehavior(BossBehavior boss)
 	{
@@ -47,13 +48,12 @@ public class RestState : State{
 	}
 	
 	/// <summary>
-	/// Rest time adds up the same millisecond-difference measure as the attack, checked against
-	/// restLength 10000.
+	/// Rest time adds up the milliseconds that pass, checked against restLength 10000.
 	/// </summary>
 	public override string update (BossBehavior boss)
 	{
-		int currentTime = System.DateTime.Now.Millisecond;
-		boss.currentAttackLength+= System.Math.Abs(lastUpdateTime - currentTime);
+		int currentTime = System.Environment.TickCount;
+		boss.currentAttackLength+= currentTime - lastUpdateTime;
 		lastUpdateTime = currentTime;
 		
 		

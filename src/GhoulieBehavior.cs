@@ -104,8 +104,9 @@ public class GhoulieBehavior : MonoBehaviour {
 			}
 
 		
-			// Millisecond wraps at 1000, so this check can also miss ticks near the wrap.
-			if (DateTime.Now.Millisecond - lastTimeInMilliseconds > 16) {
+			// Ticks at most once every 16 ms of the clock, whatever the frame rate.
+			if (Environment.TickCount - lastTimeInMilliseconds > 16) {
+				lastTimeInMilliseconds = Environment.TickCount;
 				leftInMushroom--;
 				// The countdown is clamped at 0, and reaching it ends both mushroom effects.
 				if (leftInMushroom <= 0) {

@@ -56,6 +56,7 @@ public class GridCreator : MonoBehaviour {
 	void Start () {
 		if (!this.networkView.isMine) {
 			this.enabled = false;
+			return;
 		}
 
 

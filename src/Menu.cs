@@ -89,7 +89,6 @@ public class Menu : MonoBehaviour
 						if (GUI.Button (rect, "Join Game")) {
 								// Must use the port GridCreator hosts on.
 								Network.Connect (textFieldString, 25000);
-								started = true;
 						}
 				}
 		}
@@ -101,5 +100,6 @@ public class Menu : MonoBehaviour
 				// camera.
 				PathManager.player2 = (GameObject)Network.Instantiate (player, new Vector3 (0, 2, 0), Quaternion.identity, 0);
 				cameraToShutDown.SetActive (false);
+				started = true;
 		}
 }

@@ -112,16 +112,16 @@ public static class PathManager{
                 player2Pos = player1Pos;
             }
             
-            if(rooms[current.x,current.y].hasConnectionDown && player1Pos.x != current.x && player1Pos.y != current.y-1 && player2Pos.x != current.x && player2Pos.y != current.y-1){
+            if(rooms[current.x,current.y].hasConnectionDown && (player1Pos.x != current.x || player1Pos.y != current.y-1) && (player2Pos.x != current.x || player2Pos.y != current.y-1)){
                 returnMe.Add(new intVec2(current.x,current.y-1));
             }
-            if(rooms[current.x,current.y].hasConnectionUp && player1Pos.x != current.x && player1Pos.y != current.y+1 && player2Pos.x != current.x && player2Pos.y != current.y+1){
+            if(rooms[current.x,current.y].hasConnectionUp && (player1Pos.x != current.x || player1Pos.y != current.y+1) && (player2Pos.x != current.x || player2Pos.y != current.y+1)){
                 returnMe.Add(new intVec2(current.x,current.y+1));
             }
-            if(rooms[current.x,current.y].hasConnectionLeft && player1Pos.x != current.x-1 && player1Pos.y != current.y && player2Pos.x != current.x-1 && player2Pos.y != current.y){
+            if(rooms[current.x,current.y].hasConnectionLeft && (player1Pos.x != current.x-1 || player1Pos.y != current.y) && (player2Pos.x != current.x-1 || player2Pos.y != current.y)){
                 returnMe.Add(new intVec2(current.x-1,current.y));
             }
-            if(rooms[current.x,current.y].hasConnectionRight && player1Pos.x != current.x+1 && player1Pos.y != current.y && player2Pos.x != current.x+1 && player2Pos.y != current.y){
+            if(rooms[current.x,current.y].hasConnectionRight && (player1Pos.x != current.x+1 || player1Pos.y != current.y) && (player2Pos.x != current.x+1 || player2Pos.y != current.y)){
                 returnMe.Add(new intVec2(current.x+1,current.y));
             }
         }

@@ -55,12 +55,14 @@ public class BossTests {
 		Assert.Equal(("fall", Color.yellow, 4), (State(boss), boss.renderer.material.color, boss.attackLength));
 		Until(() => State(boss) == "attack");
 		Assert.True(boss.transform.position.y <= -4);
+		// One hit past the end of the code each round counts on from its start.
 		while (boss) {
-			foreach (char colour in boss.colorCode) CreatureTests.Gummy(colour, boss.transform.position);
+			foreach (char colour in boss.colorCode + boss.colorCode[0]) CreatureTests.Gummy(colour, boss.transform.position);
 			Until(() => !boss || State(boss) == "fall");
 			Until(() => !boss || State(boss) == "attack");
 		}
 		Assert.Equal(9, boss.attackLength);
+		Assert.DoesNotContain("BossBehavior.OnTriggerEnter", Play.errors.ToString());
 	}
 
 	[Fact]

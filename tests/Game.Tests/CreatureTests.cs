@@ -38,10 +38,14 @@ public class CreatureTests {
 		GameObject ghoulie = Ghoulie(Kept().Find(c => Distance(c, new intVec2(0, 0)) >= 4));
 		var visited = new List<intVec2> { Cell(ghoulie) };
 		Vector3 last = ghoulie.transform.position;
-		for (int frame = 0; frame < 1500; frame++) {
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		int moves = 0;
+		while (visited.Count < 6) {
+			Assert.True(clock.ElapsedMilliseconds < 30000);
 			PlayerLoop.Frame();
 			Vector3 p = ghoulie.transform.position;
 			float dx = System.Math.Abs(p.x - last.x), dz = System.Math.Abs(p.z - last.z);
+			if (dx + dz > 0) moves++;
 			Assert.True(dx < 1e-4 || dz < 1e-4);
 			Assert.True(dx + dz < .026f && p.y == last.y);
 			intVec2 cell = Cell(ghoulie);
@@ -52,7 +56,8 @@ public class CreatureTests {
 			}
 			last = p;
 		}
-		Assert.True(visited.Count >= 6);
+		// However fast the frames run, a ghoulie steps at most once in 16 ms.
+		Assert.True(moves <= clock.ElapsedMilliseconds / 16 + 1);
 	}
 
 	[Fact]
@@ -173,7 +178,7 @@ public class CreatureTests {
 		PickUp pickUp = Play.Spotlight;
 		Assert.True(pickUp.badMushroom);
 		Assert.Equal(360, pickUp.leftInMushroom);
-		PlayerLoop.Frames(249);
+		Play.Ticks(249);
 		Assert.Equal(1, Distance(Cell(ghoulie), home));
 	}
 
@@ -186,7 +191,7 @@ public class CreatureTests {
 		GameObject ghoulie = Ghoulie(cell);
 		Eat(0);
 		Assert.True(Play.Spotlight.goodMushroom && !Play.Spotlight.badMushroom);
-		PlayerLoop.Frames(130);
+		Play.Ticks(130);
 		intVec2 away = room.hasConnectionRight ? new intVec2(cell.x + 1, cell.y) : room.hasConnectionUp ? new intVec2(cell.x, cell.y + 1) : new intVec2(cell.x, cell.y - 1);
 		Assert.Equal(away, Cell(ghoulie));
 	}

@@ -29,6 +29,9 @@ public class NetworkTests {
 			Assert.Equal(hosted ? 1 : 0, GameObject.FindGameObjectsWithTag("Player").Length);
 			Assert.Null(PathManager.player2);
 			Assert.Contains("connection request to " + address + ":25000 failed", Play.errors.ToString());
+			PlayerLoop.Frame();
+			Assert.False(Screen.lockCursor);
+			Assert.Contains("<Join Game>", GUI.drawn);
 		}
 	}
 
@@ -76,6 +79,13 @@ public class NetworkTests {
 		Assert.False(player.GetComponent<Gummies>().enabled);
 		Assert.False(player.GetComponent<MouseLook>().enabled);
 		Assert.False(coin.GetComponent<Coin>().enabled);
+		// On a peer that does not own the maze, GridCreator builds and spawns nothing.
+		PlayerLoop.Reset();
+		Scenes.NickScene();
+		Play.Grid.networkView.isMine = false;
+		PlayerLoop.Frame();
+		Assert.False(Play.Grid.enabled);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Player"));
 	}
 
 	[Fact]

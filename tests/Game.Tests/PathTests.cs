@@ -20,13 +20,13 @@ public class PathTests {
 			|| dz == 1 && dx == 0 && room.hasConnectionUp || dz == -1 && dx == 0 && room.hasConnectionDown;
 	}
 
-	static Dictionary<intVec2, int> Walk(GridRoom[,] rooms, intVec2 start) {
+	static Dictionary<intVec2, int> Walk(GridRoom[,] rooms, intVec2 start, intVec2 blocked = null) {
 		var steps = new Dictionary<intVec2, int> { [start] = 0 };
 		var todo = new Queue<intVec2>(steps.Keys);
 		while (todo.Count > 0) {
 			intVec2 at = todo.Dequeue();
 			foreach (intVec2 next in new[] { new intVec2(at.x + 1, at.y), new intVec2(at.x - 1, at.y), new intVec2(at.x, at.y + 1), new intVec2(at.x, at.y - 1) })
-				if (Open(rooms[at.x, at.y], at, next) && !steps.ContainsKey(next)) {
+				if (Open(rooms[at.x, at.y], at, next) && !steps.ContainsKey(next) && !next.Equals(blocked)) {
 					steps[next] = steps[at] + 1;
 					todo.Enqueue(next);
 				}
@@ -47,6 +47,10 @@ public class PathTests {
 				Assert.Equal(goal.Key, path[path.Length - 1]);
 				for (int i = 1; i < path.Length; i++) Assert.True(Open(rooms[path[i - 1].x, path[i - 1].y], path[i - 1], path[i]));
 			}
+		// Kept away from players, the walk goes round player 1's room alone.
+		Play.Stand(starts[5].x, starts[5].y);
+		foreach (var goal in Walk(rooms, starts[0], starts[5]))
+			Assert.Equal(goal.Value, PathManager.getPath(starts[0], goal.Key, false).Count - 1);
 	}
 
 	[Fact]
