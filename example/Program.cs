@@ -33,13 +33,7 @@ static class View {
 		case "press": foreach (string key in words.Skip(1)) Input.keysDown.Add(key == "shift" ? "left shift" : key); break;
 		case "mouse": Input.axes["Mouse X"] = number(words[1]); Input.axes["Mouse Y"] = number(words[2]); break;
 		case "move": PathManager.player1.transform.position = new Vector3(number(words[1]), number(words[2]), number(words[3])); break;
-		case "frames":
-			// 20 ms apart, as a running game's frames, so the scripts' clocks move on with them.
-			for (int i = int.Parse(words[1]); i > 0; i--) {
-				System.Threading.Thread.Sleep(20);
-				PlayerLoop.Frame();
-			}
-			return;
+		case "frames": Scenes.Frames(int.Parse(words[1])); return;
 		case "show": Print(); return;
 		default: Console.WriteLine(help); return;
 		}

@@ -21,6 +21,16 @@ public static class Scenes {
 		Menu();
 	}
 
+	/// <summary>
+	/// Runs frames 20 ms apart, as a running game's, so the scripts' clocks move on with them.
+	/// </summary>
+	public static void Frames(int count) {
+		for (int i = 0; i < count; i++) {
+			System.Threading.Thread.Sleep(20);
+			PlayerLoop.Frame();
+		}
+	}
+
 	public static void Menu() {
 		GameObject camera = new GameObject("MenuCamera") { tag = "MainCamera" };
 		camera.AddComponent<Camera>();

@@ -178,7 +178,7 @@ public class CreatureTests {
 		PickUp pickUp = Play.Spotlight;
 		Assert.True(pickUp.badMushroom);
 		Assert.Equal(360, pickUp.leftInMushroom);
-		Play.Ticks(249);
+		Scenes.Frames(249);
 		Assert.Equal(1, Distance(Cell(ghoulie), home));
 	}
 
@@ -191,7 +191,7 @@ public class CreatureTests {
 		GameObject ghoulie = Ghoulie(cell);
 		Eat(0);
 		Assert.True(Play.Spotlight.goodMushroom && !Play.Spotlight.badMushroom);
-		Play.Ticks(130);
+		Scenes.Frames(130);
 		intVec2 away = room.hasConnectionRight ? new intVec2(cell.x + 1, cell.y) : room.hasConnectionUp ? new intVec2(cell.x, cell.y + 1) : new intVec2(cell.x, cell.y - 1);
 		Assert.Equal(away, Cell(ghoulie));
 	}

@@ -32,16 +32,6 @@ static class Play {
 		foreach (GameObject ghoulie in GameObject.FindGameObjectsWithTag("Ghoulie")) Network.Destroy(ghoulie);
 	}
 
-	/// <summary>
-	/// Frames 20 ms apart, each one tick of a ghoulie's clock.
-	/// </summary>
-	public static void Ticks(int count) {
-		for (int i = 0; i < count; i++) {
-			System.Threading.Thread.Sleep(20);
-			PlayerLoop.Frame();
-		}
-	}
-
 	public static void Click(string label) {
 		GUI.click = label;
 		PlayerLoop.Frame();
