@@ -19,12 +19,12 @@ public class AttackMachine : HSMachine
 		startState = movingInto;
 		
 		State attacking = new AttackingState();
-		Transition attackSelf = new Transition(attackGoneLongEnough, "moveBack");
-		attacking.addTransition(attackSelf);
+		Transition goMoveBack = new Transition(attackGoneLongEnough, "moveBack");
+		attacking.addTransition(goMoveBack);
 		
 		State movingBackFromAttack = new MovingBackFromAttack();
-		Transition spawnGhoulie = new Transition(atNormalHeight, "rest");
-		movingBackFromAttack.addTransition(spawnGhoulie);
+		Transition goRest = new Transition(atNormalHeight, "rest");
+		movingBackFromAttack.addTransition(goRest);
 		
 		addState(attacking);
 		addState(movingBackFromAttack);

@@ -33,8 +33,8 @@ public class BossBehavior : MonoBehaviour {
 		// exactly.
 		bossMachine = new HSMachine(idleState);
 		
-		AttackMachine attackingState = new AttackMachine();
-		bossMachine.addState(attackingState);
+		AttackMachine attackMachine = new AttackMachine();
+		bossMachine.addState(attackMachine);
 		
 		RestState resting = new RestState();
 		Transition restComplete = new Transition(restGoneLongEnough, "attack");
