@@ -404,7 +404,7 @@ public class intVec2 {
 		
 		// If parameter cannot be cast to intVec2 return false.
 		intVec2 p = obj as intVec2;
-		if ((System.Object)p == null)
+		if (p == null)
 		{
 			return false;
 		}

@@ -22,7 +22,7 @@ public class GhoulieText : MonoBehaviour {
         //  spotlight stuff -- from Pickup script
         GameObject spotlight = GameObject.FindWithTag("MainCamera").GetComponent<PickUp>().spotlight;
         // 256 is the bit for layer 8, so the ray hits every layer except 8.
-        LayerMask mask = (LayerMask)~(256);    // ignores layer 8 only
+        LayerMask mask = ~256;    // ignores layer 8 only
         Debug.DrawRay (spotlight.transform.position, spotlight.transform.forward, Color.green);
 
         // The previous target is cleared each frame, so the text shows only while the spotlight

@@ -346,7 +346,7 @@ public class GridCreator : MonoBehaviour {
 			intVec2 location = new intVec2(rng.Next() % xLengthOfMaze, rng.Next() % zLengthOfMaze);
 			if(rooms[location.x, location.y] != null) {
 				numCoins--;
-				this.create (coin, new Vector3 (location.x * 3 + UnityEngine.Random.Range(-.5f, .5f), 1, location.y * 3 + UnityEngine.Random.Range(-.5f, .5f)), Quaternion.identity);
+				this.create (coin, new Vector3 (location.x * xScale + UnityEngine.Random.Range(-.5f, .5f), 1, location.y * zScale + UnityEngine.Random.Range(-.5f, .5f)), Quaternion.identity);
 			}
 		}
 		

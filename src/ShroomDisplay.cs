@@ -11,7 +11,7 @@ public class  ShroomDisplay: MonoBehaviour {
 
 	private bool foundManager = false;
 	private GameObject mushManager;
-	private int leftInMushroom = 360;
+	private int leftInMushroom = mushroomDuration;
 
 	// Use this for initialization
 	void Start () {
